@@ -112,6 +112,10 @@ namespace VelmeVik
                     // The server is remembered only after a successful connection, so a failed
                     // attempt never replaces the last good server.
                     AppGlobal.LastConnectedSQLServer = AppGlobal.CurrentConnectedInstance;
+                    AppGlobal.UserSettings.LastConnectedSQLServer = AppGlobal.LastConnectedSQLServer;
+                    AppGlobal.UserSettings.LastConnectedUsingWinSec = AppGlobal.LastConnectUsingWinSec.ToString();
+                    AppGlobal.UserSettings.LastConnectedLogonId = txtLogonID.Text.Trim();
+                    AppGlobal.UserSettings.LastConnectedPassword = Enc.EncryptText(txtPassword.Text.Trim());
                     RetrieveDatabases();
                 }
                 else
@@ -274,7 +278,7 @@ namespace VelmeVik
             AppGlobal.UpdateStatusLabel(lblStatus, "Retrieving information from backup file " + txtRestoreFile.Text.Trim());
 
             // Select which backup will be restored
-            DatabaseBackupsInFile bdict = BackupFileOnHardDrive.GetBackupFileOnHardDrive(txtRestoreFile.Text.Trim()).GetBackups();
+            RestoreHeaders bdict = BackupFileOnHardDrive.GetBackupFileOnHardDrive(txtRestoreFile.Text.Trim()).GetBackups();
 
             // A null result means no backup list could be read from the file, so the restore stops
             // before any choice is offered.
@@ -336,7 +340,7 @@ namespace VelmeVik
         }
 
         // Confirms the selected database backup will work on the selected SQL Server instance:
-        private bool DatabaseBackupCanBeRestoredToThisDbms(DatabaseBackupsInFile databaseBackupsInFile, int i)
+        private bool DatabaseBackupCanBeRestoredToThisDbms(RestoreHeaders databaseBackupsInFile, int i)
         {
             // The dbms we are connected to...database version it is running...:
             int thisServerRunningDatabaseVersion = AppGlobal.SQLServerInstances[comboBoxInstances.SelectedIndex].DatabaseVersion;
