@@ -320,7 +320,7 @@ namespace VelmeVik
             // is the only step that writes to the server.
             if (!DatabaseBackupCanBeRestoredToThisDbms(bdict, selBkpIndex)) return;
 
-            RestoreDb(dbTarget, txtRestoreFile.Text.Trim(), bdict[selBkpIndex].Position, textDBMDF.Text.Trim(), textDBLDF.Text.Trim());
+            RestoreDb(dbTarget, txtRestoreFile.Text.Trim(), bdict[selBkpIndex].Position, radioSelect.Checked ? "" : textDBMDF.Text.Trim(), textDBLDF.Text.Trim());
         }
 
         private string ReturnSQLVersionFromBackupDatabaseVersion(string databaseVersion)
