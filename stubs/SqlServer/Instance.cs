@@ -199,7 +199,8 @@ namespace SqlServerStandIn
 
         private ResultSet Restore(Match statement, IDictionary<string, object> parameters)
         {
-            string name = Text(statement.Groups[1], parameters).Trim('[', ']');
+            Group database = statement.Groups[1];
+            string name = database.Value.StartsWith("@") ? Text(database, parameters) : database.Value.Trim('[', ']');
             string path = Text(statement.Groups[2], parameters);
             int fileNumber = 1;
             bool replace = false;

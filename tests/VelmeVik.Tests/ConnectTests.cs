@@ -22,8 +22,11 @@ namespace VelmeVik.Tests
         }
 
         [Fact]
-        public void ConnectingSavesTheLastConnectionForTheNextStart()
+        public void ConnectingSavesTheLastConnectionAndTheNextStartReconnects()
         {
+            AppGlobal.UserSettings.LastConnectedSQLServer = "";
+            AppGlobal.UserSettings.LastConnectedUsingWinSec = "";
+            AppGlobal.UserSettings.LastConnectedLogonId = "";
             AppGlobal.UserSettings.LastConnectedPassword = null;
             Assert.Equal("", Enc.DecryptText());
 
@@ -36,10 +39,15 @@ namespace VelmeVik.Tests
             Assert.Equal("False", AppGlobal.UserSettings.LastConnectedUsingWinSec);
             Assert.Equal(StandInFixture.Login, AppGlobal.UserSettings.LastConnectedLogonId);
             Assert.Equal(StandInFixture.Password, Enc.DecryptText());
+
+            AppGlobal.DisconnectFromSQLServer();
             using (var next = new FrmRestore())
             {
-                next.RetrieveRegistrySettings();
-                Assert.Equal(StandInFixture.Password, StandInFixture.Member<TextBox>(next, "txtPassword").Text);
+                StandInFixture.Call(next, "frmRestore_Load");
+                StandInFixture.Call(next, "timer1_Tick");
+
+                Assert.Equal(1, StandInFixture.Member<ComboBox>(next, "comboBoxInstances").SelectedIndex);
+                Assert.Equal(@"Ready. Connected To(local)\SQLEXPRESS", StandInFixture.Member<Label>(next, "lblStatus").Text);
             }
         }
     }

@@ -1,8 +1,8 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using SqlServerStandIn;
 using VelmeVik;
 using Xunit;
@@ -12,8 +12,8 @@ using Xunit;
 namespace VelmeVik.Tests
 {
     /// <summary>
-    /// Starts the SQL Server stand-in on a data folder of this run, then finds its instances as
-    /// the program does at start.
+    /// Starts with no saved user settings and the SQL Server stand-in on a data folder of this run,
+    /// then finds its instances as the program does at start.
     /// </summary>
     public class StandInFixture
     {
@@ -22,6 +22,7 @@ namespace VelmeVik.Tests
 
         public StandInFixture()
         {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Dorbenor Software Solutions\SimpleSQL", false);
             DataFolder = Path.Combine(Path.GetTempPath(), "velmevik-tests-" + Guid.NewGuid().ToString("N"));
             Server.Start(DataFolder, Login, Password);
             AppGlobal.GetSQLVersions();
@@ -53,9 +54,8 @@ namespace VelmeVik.Tests
         public static FrmRestore ConnectedWindow(int instance)
         {
             var form = new FrmRestore();
-            var instances = Member<ComboBox>(form, "comboBoxInstances");
-            instances.Items.AddRange(AppGlobal.SQLServerInstances.Select(i => (object)i.DisplayName).ToArray());
-            instances.SelectedIndex = instance;
+            Call(form, "frmRestore_Load");
+            Member<ComboBox>(form, "comboBoxInstances").SelectedIndex = instance;
             Member<TextBox>(form, "txtLogonID").Text = Login;
             Member<TextBox>(form, "txtPassword").Text = Password;
             Call(form, "btnConnect_Click");
