@@ -59,14 +59,13 @@ namespace VelmeVik
         static string[] GetInstances(out bool foundInstances)
         {
             foundInstances = false;
-            RegistryKey regKey;
             string[] instances;
 
             try
             {
                 DetailedLogging(@"Attempting to read registry (LocalMachine " + StrRegSubkey1);
 
-                regKey = Registry.LocalMachine.OpenSubKey(StrRegSubkey1);
+                using RegistryKey regKey = Registry.LocalMachine.OpenSubKey(StrRegSubkey1);
 
                 if (regKey != null)
                 {
@@ -376,8 +375,16 @@ namespace VelmeVik
                         ServiceController sc = sqlServerInstance.ServerService;
 #pragma warning disable 168
                         // Reading Status is what matters here; the value is discarded. This throws
-                        // if the service does not exist, and nothing in this method catches it.
-                        ServiceControllerStatus x = sc.Status;
+                        // if the service does not exist or cannot be queried, and that instance is
+                        // skipped.
+                        try
+                        {
+                            ServiceControllerStatus x = sc.Status;
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            continue;
+                        }
 #pragma warning restore 168
                         sqlServerInstance.SQLVersion = regItem;
                         SQLServerInstances.Add(sqlServerInstance);
@@ -482,10 +489,9 @@ namespace VelmeVik
         }
 
         /// <summary>
-        /// Reuses the open connection only when the full connection string is identical. Otherwise
-        /// the reference is replaced without closing the old connection. On failure the error is
-        /// shown and false is returned, but CurrentSQLConnection still holds the unopened
-        /// connection.
+        /// Reuses the connection only when it is open and the full connection string is identical.
+        /// Otherwise the old connection is closed and replaced. On failure the error is shown and
+        /// false is returned, but CurrentSQLConnection still holds the unopened connection.
         /// </summary>
         public static bool ConnectToSQLServer()
         {
@@ -496,10 +502,12 @@ namespace VelmeVik
             if (AppGlobal.CurrentSQLConnection != null)
             {
                 DetailedLogging("Already connected to " + CurrentConnectedInstance);
-                if (AppGlobal.CurrentSQLConnection.ConnectionString == strConn)
+                if (AppGlobal.CurrentSQLConnection.ConnectionString == strConn
+                    && AppGlobal.CurrentSQLConnection.State == ConnectionState.Open)
                     return true;
             }
 
+            DisconnectFromSQLServer();
             DetailedLogging("Open new connection to " + CurrentConnectedInstance);
             CurrentSQLConnection = new SqlConnection(strConn);
             try
@@ -580,8 +588,8 @@ namespace VelmeVik
         }
 
         /// <summary>
-        /// Returns the chosen path on OK and the unchanged input on Cancel, so the options dialog
-        /// clears the text box on Cancel because it passes "".
+        /// Returns the chosen path on OK and the unchanged input on Cancel, so a caller that passes
+        /// its text box's name keeps it on Cancel.
         /// </summary>
         public static string GenericFileSaveDialog(string fileName)
         {

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 namespace VelmeVik.Tests
@@ -15,6 +17,32 @@ namespace VelmeVik.Tests
             var found = AppGlobal.SQLServerInstances.Select(i => i.InstanceName + "|" + i.SQLMajorVersionType + "|" + i.SQLEdition + "|" + i.DatabaseVersion);
 
             Assert.Equal(new[] { "MSSQLSERVER|SQL Server 2008|Developer Edition|655", "SQLEXPRESS|SQL Server 2005|Express Edition|611" }, found);
+        }
+
+        [Fact]
+        public void AnInstanceWhoseServiceIsGoneIsSkippedAndTheOthersAreListed()
+        {
+            using (RegistryKey root = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server", true))
+            {
+                var installed = (string[])root.GetValue("InstalledInstances");
+                var listed = new List<SQLServerInstance>(AppGlobal.SQLServerInstances);
+                root.SetValue("InstalledInstances", new[] { "OLDSQL" }.Concat(installed).ToArray(), RegistryValueKind.MultiString);
+                root.CreateSubKey(@"OLDSQL\MSSQLServer\CurrentVersion").SetValue("CurrentVersion", "9.00.1399.06");
+                AppGlobal.SQLServerInstances.Clear();
+                try
+                {
+                    AppGlobal.GetSQLVersions();
+
+                    Assert.Equal(new[] { "MSSQLSERVER", "SQLEXPRESS" }, AppGlobal.SQLServerInstances.Select(i => i.InstanceName));
+                }
+                finally
+                {
+                    root.SetValue("InstalledInstances", installed, RegistryValueKind.MultiString);
+                    root.DeleteSubKeyTree("OLDSQL");
+                    AppGlobal.SQLServerInstances.Clear();
+                    AppGlobal.SQLServerInstances.AddRange(listed);
+                }
+            }
         }
 
         [Fact]
