@@ -250,8 +250,9 @@ namespace VelmeVik
         private static string GetRegistryValue(string keyName, string defaultValue)
         {
             // The cast assumes the stored value is a string. A value of another registry kind
-            // under this name would make the cast throw.
-            return (string)Registry.GetValue(AppRegKey, keyName, defaultValue);
+            // under this name would make the cast throw. Registry.GetValue gives null while the
+            // key itself does not exist yet, which also reads as the default.
+            return (string)Registry.GetValue(AppRegKey, keyName, defaultValue) ?? defaultValue;
         }
 
         private static void SetRegistryValueByte(string keyName, byte[] value)

@@ -89,8 +89,8 @@ namespace VelmeVik
 
         private void buttonLogFile_Click(object sender, EventArgs e)
         {
-            // Cancel in the dialog returns "", which clears the text box.
-            txtLogFileName.Text = AppGlobal.GenericFileSaveDialog("");
+            // Cancel in the dialog returns the name it was given, so the text box keeps it.
+            txtLogFileName.Text = AppGlobal.GenericFileSaveDialog(txtLogFileName.Text);
         }
 
         private void checkBoxDetailed_CheckedChanged(object sender, EventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 
 namespace VelmeVik
@@ -60,10 +61,10 @@ namespace VelmeVik
         private Database GetDatabase()
         {
             // Looks up the chosen name among the selected instance's databases. Returns null when
-            // no database of that name exists there.
+            // nothing is chosen or no database of that name exists there.
             foreach (Database ds in AppGlobal.SQLServerInstances[comboBoxInstances.SelectedIndex].Databases)
             {
-                if (ds.Name == comboDatabases.SelectedItem.ToString())
+                if (ds.Name == comboDatabases.SelectedItem?.ToString())
                 {
                     return ds;
                 }
@@ -233,16 +234,16 @@ namespace VelmeVik
 
         private void button1_Click(object sender, EventArgs e)
         {
-            textDBMDF.Text = AppGlobal.GenericFileSaveDialog("");
+            textDBMDF.Text = AppGlobal.GenericFileSaveDialog(textDBMDF.Text);
             // The log path is derived from the data path by uppercasing the whole path and
             // swapping the extension. "C:\Data\Sales.mdf" becomes "C:\DATA\SALES.LDF". A name
-            // without ".mdf" is copied unchanged.
-            textDBLDF.Text = textDBMDF.Text.ToUpper().Replace(".MDF", ".LDF");
+            // with another extension, or none, gets ".LDF" too, so the log never takes its name.
+            textDBLDF.Text = Path.ChangeExtension(textDBMDF.Text.ToUpper(), ".LDF");
         }
 
         private void button2_Click(object sender, EventArgs e)
         {
-            textDBLDF.Text = AppGlobal.GenericFileSaveDialog("");
+            textDBLDF.Text = AppGlobal.GenericFileSaveDialog(textDBLDF.Text);
         }
 
         private void RestoreDb(string dbToRestore, string backupfile, short? filenum, string destMdf, string destLdf)
@@ -294,7 +295,7 @@ namespace VelmeVik
             // if the file contains more than one backup, use FrmRestoreChooseFile to allow the user to select which backup:
             if (bdict.Count > 1)
             {
-                FrmRestoreChooseFile f = new FrmRestoreChooseFile();
+                using FrmRestoreChooseFile f = new FrmRestoreChooseFile();
                 f.BackupFileName = txtRestoreFile.Text.Trim();
                 f.DatabaseBackups = bdict;
                 DialogResult r = f.ShowDialog();
