@@ -192,14 +192,10 @@ namespace VelmeVik
 
             foreach (DataRow server in servers.Rows)
             {
-                // The variable names are swapped: instanceName holds the server (host) column and
-                // serverName holds the instance column. Everything below relies on that swap.
-                string instanceName = server["servername"] as string;
-                string serverName = server["instancename"] as string;
+                string serverName = server["servername"] as string;
+                string instanceName = server["instancename"] as string;
 
-                Log("Search found this SQL Server: " + instanceName + @"\" + serverName, false);
-
-                object iscl = server["IsClustered"];
+                Log("Search found this SQL Server: " + serverName + @"\" + instanceName, false);
 
                 string version = server["version"] as string;
 
@@ -210,7 +206,7 @@ namespace VelmeVik
                     nrOfServers--;
                     Log("SQL Browser must be running for the search option to work.", false);
                 }
-                else if (instanceName.ToUpper() == Dns.GetHostName().ToUpper())
+                else if (serverName.ToUpper() == Dns.GetHostName().ToUpper())
                 {
                     SQLServerInstance sqlServerInstance = new SQLServerInstance();
                     string strSqlMajorVersionType = null;
@@ -239,8 +235,8 @@ namespace VelmeVik
                     }
 
                     sqlServerInstance.SQLMajorVersionType = strSqlMajorVersionType;
-                    sqlServerInstance.Name = serverName;
-                    sqlServerInstance.InstanceName = serverName;
+                    sqlServerInstance.Name = instanceName;
+                    sqlServerInstance.InstanceName = instanceName;
                     sqlServerInstance.ServerName = Dns.GetHostName().ToUpper();
                     sqlServerInstance.ConnType = "";
                     sqlServerInstance.SQLVersion = version;
