@@ -31,7 +31,7 @@ namespace VelmeVik
         public static string AppVersion = "0.66";
 
         private static string _strMsRegPath = @"HKEY_LOCAL_MACHINE\Software\Microsoft\Microsoft SQL Server";
-        private const string StrRegSubkey1 = @"SOFTWARE\Microsoft\Microsoft SQL Server";
+        private const string StrRegSubkey = @"SOFTWARE\Microsoft\Microsoft SQL Server";
 
         public static SQLServerInstances SQLServerInstances = new SQLServerInstances();
 
@@ -63,15 +63,15 @@ namespace VelmeVik
 
             try
             {
-                DetailedLogging(@"Attempting to read registry (LocalMachine " + StrRegSubkey1);
+                DetailedLogging(@"Attempting to read registry (LocalMachine " + StrRegSubkey);
 
-                using RegistryKey regKey = Registry.LocalMachine.OpenSubKey(StrRegSubkey1);
+                using RegistryKey regKey = Registry.LocalMachine.OpenSubKey(StrRegSubkey);
 
                 if (regKey != null)
                 {
                     DetailedLogging(@"Read registry success.");
 
-                    DetailedLogging(@"Attempting to read registry (LocalMachine " + StrRegSubkey1 + @"\InstalledInstances");
+                    DetailedLogging(@"Attempting to read registry (LocalMachine " + StrRegSubkey + @"\InstalledInstances");
 
                     // The cast throws if the value is not a multi-string, and the empty catch
                     // below turns that into a plain "not found".
@@ -369,19 +369,16 @@ namespace VelmeVik
                         // This is in an attempt to see if the instance of SQL Server is running
                         //  but it isn't correct.
                         ServiceController sc = sqlServerInstance.ServerService;
-#pragma warning disable 168
-                        // Reading Status is what matters here; the value is discarded. This throws
-                        // if the service does not exist or cannot be queried, and that instance is
-                        // skipped.
+                        // Reading Status throws if the service does not exist or cannot be
+                        // queried, and that instance is skipped.
                         try
                         {
-                            ServiceControllerStatus x = sc.Status;
+                            _ = sc.Status;
                         }
                         catch (InvalidOperationException)
                         {
                             continue;
                         }
-#pragma warning restore 168
                         sqlServerInstance.SQLVersion = regItem;
                         SQLServerInstances.Add(sqlServerInstance);
                         DetailedLogging("Added " + actualName + " to the list of available SQL Servers on this computer.");
@@ -589,9 +586,8 @@ namespace VelmeVik
         /// </summary>
         public static string GenericFileSaveDialog(string fileName)
         {
-            var sfd = new SaveFileDialog();
-            sfd.FileName = fileName;
-            SaveFileDialog saveFileDialog = sfd;
+            var saveFileDialog = new SaveFileDialog();
+            saveFileDialog.FileName = fileName;
 
             if (DialogResult.OK == saveFileDialog.ShowDialog())
                 fileName = String.IsNullOrEmpty(saveFileDialog.FileName)
