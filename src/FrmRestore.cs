@@ -171,13 +171,13 @@ namespace VelmeVik
             {
                 try
                 {
-                    var l = AppGlobal.LastConnectedSQLServer;
+                    var lastServer = AppGlobal.LastConnectedSQLServer;
 
                     // Saved server names may carry a "(local)\" prefix that the list entries lack.
                     // Substring(8) removes exactly those eight characters, so "(local)\SQLEXPRESS"
                     // becomes "SQLEXPRESS".
-                    if (l.StartsWith("(local)\\"))
-                        l = l.Substring(8);
+                    if (lastServer.StartsWith("(local)\\"))
+                        lastServer = lastServer.Substring(8);
 
                     for (int i = 0; i < comboBoxInstances.Items.Count; i++)
                     {
@@ -185,7 +185,7 @@ namespace VelmeVik
                         // StartsWith picks the first entry that begins with the saved name, so the
                         // order of the list decides between similar names.
                         var itemList = comboBoxInstances.Items[i].ToString().Split(' ');
-                        if (itemList[0].StartsWith(l))
+                        if (itemList[0].StartsWith(lastServer))
                         {
                             comboBoxInstances.SelectedIndex = i;
                             break;
@@ -356,13 +356,13 @@ namespace VelmeVik
             {
                 // The message names both versions so the user can see why the restore was refused.
                 // The same text is logged and shown.
-                var m = "The database in the backup file is from a newer version of SQL Server ("
+                var message = "The database in the backup file is from a newer version of SQL Server ("
                     + ReturnSQLVersionFromBackupDatabaseVersion(databaseBackupsInFile[i].DatabaseVersion.ToString())
                     + ") and cannot be restored to this SQL Server running ("
                     + ReturnSQLVersionFromBackupDatabaseVersion(thisServerRunningDatabaseVersion.ToString())
                     + ").";
-                AppGlobal.Log(m);
-                MessageBox.Show(m, "Restore cancelled", MessageBoxButtons.OK);
+                AppGlobal.Log(message);
+                MessageBox.Show(message, "Restore cancelled", MessageBoxButtons.OK);
                 AppGlobal.UpdateStatusLabel(lblStatus, "Database restore cancelled.");
                 return false;
             }
